@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Both callbacks are empty, so this component has no runtime effect.
+/// </summary>
+public class BulletController : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}
