@@ -169,7 +169,7 @@ public static class Example
 
     /// <summary>
     /// One command: space, d, f, g or r (that key is down in the next frame, which then runs),
-    /// wait N (N frames with no key) or click NAME (a click on that button, then one frame).
+    /// wait N (N frames with no key) or click NAME (a frame in which that button is clicked).
     /// </summary>
     public static void Run(string line)
     {
@@ -181,19 +181,21 @@ public static class Example
         }
         else if (words[0] == "click" && words.Length == 2)
         {
-            if (GameObject.Find(words[1]) != null && onClick.TryGetValue(words[1], out Action click))
+            Engine.Frame(() =>
             {
-                try
+                if (GameObject.Find(words[1]) != null && onClick.TryGetValue(words[1], out Action click))
                 {
-                    click();
+                    try
+                    {
+                        click();
+                    }
+                    catch (Exception e)
+                    {
+                        // As in Unity, an exception in a click is logged and the game goes on.
+                        Console.Error.WriteLine(e);
+                    }
                 }
-                catch (Exception e)
-                {
-                    // As in Unity, an exception in a click is logged and the game goes on.
-                    Console.Error.WriteLine(e);
-                }
-            }
-            Engine.Frame();
+            });
         }
         else if (words.Length == 1 && new[] { "space", "d", "f", "g", "r" }.Contains(words[0]))
         {
