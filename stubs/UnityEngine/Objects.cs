@@ -52,7 +52,7 @@ namespace UnityEngine
     {
         public string tag = "Untagged";
         public int layer;
-        internal bool activeSelf = true, keep;
+        internal bool active = true, keep;
         internal readonly List<Component> components = new List<Component>();
         public Transform transform { get; }
         public GameObject gameObject => this;
@@ -65,8 +65,9 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public void SetActive(bool value) => activeSelf = value;
+        public bool activeSelf => active;
+        public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        public void SetActive(bool value) => active = value;
 
         public T AddComponent<T>() where T : Component, new()
         {
