@@ -118,7 +118,7 @@ public class RewardManager : MonoBehaviour
     private void CreateReward()
     {
         // Rewards come in a fixed order: attack, then defense, then sprint, one at a time.
-        if (createRewardColdingTime <= 0)
+        if (createRewardColdingTime <= 0 && canCreate)
         {
             if (!canAttack)
             {
