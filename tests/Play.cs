@@ -48,18 +48,19 @@ public abstract class Play
     }
 
     /// <summary>
-    /// Just below the middle of the gap of the nearest pair of wells the player hasn't passed, moved
-    /// towards a reward ahead as far as the gap allows; 0 with neither.
+    /// Just below the middle of the gap of the nearest wells the player hasn't passed (the flipped,
+    /// upper well 1.5 above it, the lower one 1.5 below), moved towards a reward ahead as far as the
+    /// gap allows; 0 with neither.
     /// </summary>
     protected static float Aim()
     {
-        Transform[] pair = All<WellController>().Select(w => w.transform)
-            .Where(t => t.position.x > -1.35f).OrderBy(t => t.position.x).Take(2).ToArray();
+        Transform well = All<WellController>().Select(w => w.transform)
+            .Where(t => t.position.x > -1.35f).OrderBy(t => t.position.x).FirstOrDefault();
         Transform reward = All<Reward>().Where(r => r.GetComponent<Collider2D>().enabled)
             .Select(r => r.transform).Where(t => t.position.x > -1.2f).OrderBy(t => t.position.x).FirstOrDefault();
         float aim = reward == null ? 0 : reward.position.y - .1f;
-        if (pair.Length < 2) return aim;
-        float gap = (pair[0].position.y + pair[1].position.y) / 2 - .1f;
+        if (well == null) return aim;
+        float gap = well.position.y + (well.rotation.x != 0 ? -1.5f : 1.5f) - .1f;
         return reward == null ? gap : Math.Clamp(aim, gap - .1f, gap + .15f);
     }
 
