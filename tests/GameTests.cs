@@ -31,6 +31,11 @@ public class GameTests : Play
     {
         Do("space", "wait 60");
         Assert.True(Player.IsDeath);
+        AssertOnTheGroundWithTimeStopped();
+    }
+
+    static void AssertOnTheGroundWithTimeStopped()
+    {
         // On the Ground's top at -1.7, skinWidth short, lifted by the one bounce.
         Assert.InRange(Y, -1.6f, -1.55f);
         Assert.NotNull(Find("Restart"));
@@ -51,9 +56,7 @@ public class GameTests : Play
         Assert.NotEqual(spin, Find("PlayerImage").transform.rotation.z);
         Do("wait 120");
         Assert.All(wells, w => Assert.Equal(0, w.gameObject.layer));
-        Assert.InRange(Y, -1.6f, -1.55f);
-        Assert.NotNull(Find("Restart"));
-        Assert.Equal(0, Time.timeScale);
+        AssertOnTheGroundWithTimeStopped();
     }
 
     [Fact]
