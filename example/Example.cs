@@ -33,12 +33,12 @@ public static class Example
             Resources.Register("Sound/" + clip, new AudioClip(clip));
 
         GameObject well = Make("Well", "Obstacle", Solid);
-        Add<WellController>(well);
+        well.AddComponent<WellController>();
         Box(well, .4f, 2.2f);
         Resources.Register("Well", well);
 
         GameObject bullet = Make("Bullet");
-        Add<Bullet>(bullet);
+        bullet.AddComponent<Bullet>();
         Controller(bullet);
         Box(bullet, .1f, .1f, true);
         Resources.Register("Bullet", bullet);
@@ -46,7 +46,7 @@ public static class Example
         Resources.Register("Boom", Make("Boom"));
 
         GameObject enemy = Make("Enemy", "Enemy");
-        Add<Enemy>(enemy);
+        enemy.AddComponent<Enemy>();
         Box(enemy, .3f, .3f, true);
         Make("EnemyImage", parent: enemy.transform);
         Resources.Register("Enemy", enemy);
@@ -54,22 +54,22 @@ public static class Example
         foreach (string name in new[] { "ATReward", "DFReward", "SPReward" })
         {
             GameObject reward = Make(name, "Reward");
-            Add<Reward>(reward);
-            Add<AudioSource>(reward);
+            reward.AddComponent<Reward>();
+            reward.AddComponent<AudioSource>();
             Box(reward, .3f, .3f, true);
             Resources.Register(name, reward);
         }
         for (int i = 1; i <= 5; i++)
         {
             GameObject cround = Make("Cround" + i);
-            Add<CroundC>(cround);
+            cround.AddComponent<CroundC>();
             Resources.Register("Cround/Cround" + i, cround);
         }
         Resources.Register("Player", Player());
 
         musicPrefab = new GameObject("Music") { tag = "Music" };
-        Add<BGMusic>(musicPrefab);
-        Add<AudioSource>(musicPrefab);
+        musicPrefab.AddComponent<BGMusic>();
+        musicPrefab.AddComponent<AudioSource>();
         Resources.Register("Music", musicPrefab);
 
         Engine.AddScene("Start", BuildStart);
@@ -79,12 +79,12 @@ public static class Example
 
     static void BuildStart()
     {
-        Add<StartManager>(Text("StartScore", ""));
+        Text("StartScore", "").AddComponent<StartManager>();
         GameObject start = UiImage("StartButton");
-        Add<StartButtonC>(start);
-        Add<AudioSource>(start);
-        Add<MusicText>(UiImage("MusicButton")).objPrefabInstantSource = musicPrefab;
-        Add<Esc>(UiImage("EscButton"));
+        start.AddComponent<StartButtonC>();
+        start.AddComponent<AudioSource>();
+        UiImage("MusicButton").AddComponent<MusicText>().objPrefabInstantSource = musicPrefab;
+        UiImage("EscButton").AddComponent<Esc>();
     }
 
     static void BuildGame()
@@ -92,18 +92,18 @@ public static class Example
         Player();
         Box(Make("Ground", layer: Solid, y: -2), 8, .6f);
         new GameObject("BulletManager");
-        Add<ObstacleManager>(new GameObject("ObstacleManager"));
-        Add<CroundManager>(new GameObject("CroundManager"));
-        Add<EnemyManager>(new GameObject("EnemyManager"));
-        Add<RewardManager>(new GameObject("RewardManager"));
-        Add<SkillIcon>(new GameObject("SkillIcon"));
-        Add<Score>(Text("Score", "分数:0"));
+        new GameObject("ObstacleManager").AddComponent<ObstacleManager>();
+        new GameObject("CroundManager").AddComponent<CroundManager>();
+        new GameObject("EnemyManager").AddComponent<EnemyManager>();
+        new GameObject("RewardManager").AddComponent<RewardManager>();
+        new GameObject("SkillIcon").AddComponent<SkillIcon>();
+        Text("Score", "分数:0").AddComponent<Score>();
         GameObject restart = UiImage("Restart");
-        Add<GameRestart>(restart);
-        Add<AudioSource>(restart);
-        Add<FunctionTextControl>(Text("AttackText", "D: attack"));
-        Add<FunctionTextControl>(Text("DefenseText", "F: defense"));
-        Add<FunctionTextControl>(Text("SprintText", "G: sprint"));
+        restart.AddComponent<GameRestart>();
+        restart.AddComponent<AudioSource>();
+        Text("AttackText", "D: attack").AddComponent<FunctionTextControl>();
+        Text("DefenseText", "F: defense").AddComponent<FunctionTextControl>();
+        Text("SprintText", "G: sprint").AddComponent<FunctionTextControl>();
         foreach (string icon in new[] { "AttackIcon", "DefenseIcon", "SprintIcon" })
             UiImage(icon);
     }
@@ -111,17 +111,17 @@ public static class Example
     static GameObject Player()
     {
         GameObject player = Make("Player", "Player", x: -1);
-        Player script = Add<Player>(player);
+        Player script = player.AddComponent<Player>();
         script.jumpHeight = .25f;
         script.timeToJumpApex = .25f;
         // A serialized private field, set as the engine sets it.
         typeof(Player).GetField("rotateSpeed", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, 5f);
         Controller(player);
         Box(player, .2f, .2f);
-        Add<AudioSource>(player);
+        player.AddComponent<AudioSource>();
         Make("PlayerImage", parent: player.transform);
         GameObject cover = Make("ProtectiveCover", parent: player.transform);
-        Add<ProtectiveCoverC>(cover);
+        cover.AddComponent<ProtectiveCoverC>();
         Box(cover, .5f, .5f, true);
         return player;
     }
@@ -132,11 +132,9 @@ public static class Example
         GameObject go = new GameObject(name) { tag = tag, layer = layer };
         go.transform.SetParent(parent);
         go.transform.position = new Vector3(x, y, 0);
-        Add<SpriteRenderer>(go);
+        go.AddComponent<SpriteRenderer>();
         return go;
     }
-
-    static T Add<T>(GameObject go) where T : Component, new() => go.AddComponent<T>();
 
     static void Box(GameObject go, float width, float height, bool trigger = false)
     {

@@ -21,7 +21,7 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public float distance;
-        public Vector2 point, normal;
+        public Vector2 normal;
         public Collider2D collider;
         public Transform transform => collider?.transform;
         public static implicit operator bool(RaycastHit2D hit) => !(hit.collider is null);
@@ -66,7 +66,7 @@ namespace UnityEngine
                     miss = enter > exit;
                 }
                 if (!miss && enter < best.distance)
-                    best = new RaycastHit2D { distance = enter, point = origin + d * enter, normal = normal, collider = box };
+                    best = new RaycastHit2D { distance = enter, normal = normal, collider = box };
             }
             return best.collider is null ? default : best;
         }
@@ -117,7 +117,6 @@ namespace UnityEngine
     /// <summary>There is no sound device: it only keeps whether it plays.</summary>
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
