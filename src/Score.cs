@@ -59,9 +59,9 @@ public class Score : MonoBehaviour
     {
         if(coldTime > 0)
         {
-            // The cooldown counts per frame: 1 / 0.05 = 20 frames before another point is
-            // accepted.
-            coldTime -= 0.05f;
+            // The cooldown counts game time: a third of a second, longer than a well's 0.29 s in
+            // the scoring window, before another point is accepted.
+            coldTime -= Time.deltaTime * 3f;
         }
         if (m_Player.IsDeath)
         {

@@ -117,8 +117,12 @@ public class GameTests : Play
 
         PlayerPrefs.SetInt("currentScore", 5);
         Example.Boot();
+        // A faster machine: a pair still scores once.
+        Time.captureFramerate = 144;
         Do("space");
         Steer(Aim, until: () => TextOf("Score") != "分数:0");
+        Steer(Aim, 144);
+        Assert.Equal("分数:1", TextOf("Score"));
         Steer(() => 2, until: () => Player.IsDeath);
         Do("wait 1", "r", "wait 1");
         Assert.Equal(1, PlayerPrefs.GetInt("score"));
