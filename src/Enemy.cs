@@ -29,7 +29,7 @@ public class Enemy : MonoBehaviour
             m_Transform.Translate(Vector2.left * Time.deltaTime * 2);
 
             // Spins at 270 degrees per second.
-            GameObject.Find("EnemyImage").transform.Rotate(new Vector3(0, 0, Time.deltaTime * 270));
+            m_Transform.Find("EnemyImage").Rotate(new Vector3(0, 0, Time.deltaTime * 270));
         }
 
         //ɵ

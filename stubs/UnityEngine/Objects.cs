@@ -150,6 +150,9 @@ namespace UnityEngine
             set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
         }
 
+        /// <summary>The child with this name, or null.</summary>
+        public Transform Find(string name) => children.FirstOrDefault(c => c.gameObject.name == name);
+
         /// <summary>Moves along the object's own axes.</summary>
         public void Translate(Vector3 translation) => position += rotation * translation;
 
