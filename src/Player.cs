@@ -101,7 +101,7 @@ public class Player : MonoBehaviour
     private void Awake()
     {
         m_Transform = gameObject.GetComponent<Transform>();
-        m_ProtectiveCover = GameObject.Find("ProtectiveCover").gameObject;
+        m_ProtectiveCover = GameObject.Find("ProtectiveCover");
         m_Bullet = Resources.Load<GameObject>("Bullet");
         JumpSound = Resources.Load<AudioClip>("Sound/Jump");
         AttackSound = Resources.Load<AudioClip>("Sound/Fire");

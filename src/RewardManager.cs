@@ -71,17 +71,17 @@ public class RewardManager : MonoBehaviour
         canDefense = false;
         canSprint = false;
 
-        ATT = GameObject.Find("AttackText").gameObject;
-        DET = GameObject.Find("DefenseText").gameObject;
-        SPT = GameObject.Find("SprintText").gameObject;
+        ATT = GameObject.Find("AttackText");
+        DET = GameObject.Find("DefenseText");
+        SPT = GameObject.Find("SprintText");
 
     }
     // Start is called before the first frame update
     void Start()
     {
-        AtReward = Resources.Load<GameObject>("ATReward").gameObject;
-        DfReward = Resources.Load<GameObject>("DFReward").gameObject;
-        SpReward = Resources.Load<GameObject>("SPReward").gameObject;
+        AtReward = Resources.Load<GameObject>("ATReward");
+        DfReward = Resources.Load<GameObject>("DFReward");
+        SpReward = Resources.Load<GameObject>("SPReward");
 
         m_Player = GameObject.Find("Player").GetComponent<Player>();
 
