@@ -72,7 +72,7 @@ public class CroundManager : MonoBehaviour
         else if (time <= 0)
         {
             // Spawned at x 3 as a child of this manager, to the right of the play area.
-            GameObject ClonedCround_1 = Instantiate<GameObject>(cround, new Vector3(3, Random.Range(1.5f, -0.7f), 0), Quaternion.identity, m_Transform);
+            Instantiate<GameObject>(cround, new Vector3(3, Random.Range(1.5f, -0.7f), 0), Quaternion.identity, m_Transform);
             time = waitTime;
         }
     }

@@ -46,7 +46,7 @@ public class EnemyManager : MonoBehaviour
         if (createTime <= 0)
         {
             //ڶμ
-            GameObject ClonedEnemy_1 = Instantiate<GameObject>(m_Enemy, new Vector2(3, Random.Range(-1, 1)), Quaternion.identity, m_Transform);
+            Instantiate<GameObject>(m_Enemy, new Vector2(3, Random.Range(-1, 1)), Quaternion.identity, m_Transform);
 
             //ʱٵʱ     
             if (timeLoading <= 30f)

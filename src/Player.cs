@@ -314,9 +314,7 @@ public class Player : MonoBehaviour
     {
         if (!isDeath && velocity.y > 0)
         {
-            Quaternion q = new Quaternion();
-            q = m_PlayerImage.transform.rotation;
-            if (q.z < 0.3)
+            if (m_PlayerImage.transform.rotation.z < 0.3)
             {
                 m_PlayerImage.transform.Rotate(new Vector3(0, 0, 1));
             }

@@ -53,10 +53,9 @@ public class WellController : MonoBehaviour
             m_Transform.Translate(Vector3.left * Time.deltaTime * speed);
         }
 
-        Vector3 pos = m_Transform.position;
         // The scoring window is x between -1.2 and -1.0. At 0.7 units per second a well stays
         // there about 0.29 s, and Score's cooldown turns those calls into one point.
-        if ((pos.x + 1.1f) < 0.1f)
+        if ((m_Transform.position.x + 1.1f) < 0.1f)
         {
             if (m_Transform.position.x + 1.1f >-0.1f && !m_Player.IsDeath)
             {
