@@ -54,13 +54,13 @@ public class Bullet : MonoBehaviour
             // 0.5 s the obstacle waits to be destroyed.
             gameObject.GetComponent<Collider2D>().enabled = false;
             gameObject.GetComponent<SpriteRenderer>().enabled = false;
-            GameObject ClonedprotoSprite = Instantiate<GameObject>(Boom, m_Transform.position, Quaternion.identity);
+            GameObject boomClone = Instantiate<GameObject>(Boom, m_Transform.position, Quaternion.identity);
             // Layer 0 drops the obstacle out of any layer-filtered collision while it waits to be
             // destroyed.
             collision.gameObject.layer = 0;
 
             ////һʱͺDestroy
-            Destroy(ClonedprotoSprite, 0.8f);
+            Destroy(boomClone, 0.8f);
             Destroy(collision.gameObject, 0.5f);
         }
         else if (collision.transform.tag == "Enemy")

@@ -13,7 +13,7 @@ public class Score : MonoBehaviour
     //ӵ
     private int score;
     //ʷ߷
-    private int currentScore;
+    private int bestScore;
     //ӵļ
     private float coldTime;
 
@@ -49,7 +49,7 @@ public class Score : MonoBehaviour
         //ӵ
         score = 0;
         //ʷ߷ĳʼ
-        currentScore = 0;
+        bestScore = 0;
 
         coldTime = 0;
     }
@@ -65,15 +65,15 @@ public class Score : MonoBehaviour
         }
         if (m_Player.IsDeath)
         {
-            // Written every frame while dead. currentScore keeps the best and changes only when
-            // exceeded. GetInt gives 0 for a missing key.
+            // Written every frame while dead. The best score is stored under "currentScore" and
+            // changes only when exceeded. GetInt gives 0 for a missing key.
             PlayerPrefs.SetInt("score", score);
             //찾صǵȡlastPlayedɴСֵ  
             if (PlayerPrefs.GetInt("score") > PlayerPrefs.GetInt("currentScore"))
             {
-                currentScore = PlayerPrefs.GetInt("score");
+                bestScore = PlayerPrefs.GetInt("score");
 
-                PlayerPrefs.SetInt("currentScore", currentScore);
+                PlayerPrefs.SetInt("currentScore", bestScore);
             }
         }
     }
