@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J5-J9: flight, death, restart, wells and score.</summary>
+/// <summary>Flight, death, restart, wells and score.</summary>
 public class GameTests : Play
 {
     [Fact]

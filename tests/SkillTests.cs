@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J10-J15: scenery, enemies, rewards and the three skills.</summary>
+/// <summary>Scenery, enemies, rewards and the three skills.</summary>
 public class SkillTests : Play
 {
     static RewardManager Rewards => RewardManager.GetInstance();

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J1-J4: the Start scene.</summary>
+/// <summary>The Start scene.</summary>
 public class StartSceneTests : Play
 {
     [Fact]
